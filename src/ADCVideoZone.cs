@@ -1,0 +1,15 @@
+/// <summary>
+/// Plain record pairing a zone id with its zone type.
+/// </summary>
+public class ADCVideoZone
+{
+	public ADCVideoZoneType zoneType;
+
+	public string zoneId = string.Empty;
+
+	public ADCVideoZone(string newZoneId, ADCVideoZoneType newVideoZoneType)
+	{
+		this.zoneId = newZoneId;
+		this.zoneType = newVideoZoneType;
+	}
+}

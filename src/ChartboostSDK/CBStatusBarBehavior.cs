@@ -1,0 +1,10 @@
+namespace ChartboostSDK {
+    /// <summary>
+    /// Ignore is 0 and is the default.
+    /// </summary>
+    public enum CBStatusBarBehavior {
+		Ignore,
+		RespectButtons,
+		Respect
+	}
+}
