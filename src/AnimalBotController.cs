@@ -473,7 +473,7 @@ public class AnimalBotController : MonoBehaviour
 
 	private void Update ()
 	{
-		if (GameController.Instance.playerData.gameState == GameStates.Playing)
+		if (GameController.Instance.playerData.gameState == GameState.Play)
 		{
 			if (isAlive && healthCurrent > 0)
 			{

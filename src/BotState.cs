@@ -1,0 +1,7 @@
+public enum BotState
+{
+	Wandering,
+	Fleeing,
+	Chasing,
+	Returning
+}
