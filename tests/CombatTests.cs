@@ -82,6 +82,7 @@ public class CombatTests
 		Assert.Equal(73, Scene.Health);
 		Assert.Equal(90, near.healthCurrent);
 		Assert.Equal(100, edge.healthCurrent);
+		Assert.NotEqual((int)BotAnimationState.GetHit, edge.GetComponent<Animator>().GetInteger("State"));
 		Assert.False(grenade);
 	}
 

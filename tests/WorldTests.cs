@@ -65,8 +65,9 @@ public class WorldTests
 	{
 		var game = Scene.Build();
 		EngineLoop.Tick(0.02f);
+		InventoryBackpack.Instance.itemsDictionary[ItemType.Wood] = 2;
 		game.LootTheItem(ItemType.Wood, 3);
-		Assert.Equal(3, InventoryBackpack.Instance.itemsDictionary[ItemType.Wood]);
+		Assert.Equal(5, InventoryBackpack.Instance.itemsDictionary[ItemType.Wood]);
 		Assert.Contains("Wood x3", game.lootJournal.text.text);
 		Assert.True(game.lootJournal.gameObject.activeSelf);
 		Scene.Run(3f);
