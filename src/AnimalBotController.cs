@@ -209,6 +209,8 @@ public class AnimalBotController : MonoBehaviour
 		// With no Animator the bot is removed from the spawn list and destroyed instead of being
 		// animated.
 		CheckIfExists();
+		if (_animator == null)
+			return;
 
 		animationState = st;
 		_animator.SetInteger("State", (int)animationState);

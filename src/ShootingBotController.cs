@@ -68,7 +68,7 @@ public class ShootingBotController : MonoBehaviour
 				animatorW.SetBool("Shoot_b",false);
 				animator.Play("Walking");
 
-				if (!agent.isActiveAndEnabled)
+				if (agent.isActiveAndEnabled)
 				{
 					agent.Resume();
 				}

@@ -113,6 +113,21 @@ public class BotTests
 	}
 
 	[Fact]
+	public void BotWithoutAnAnimatorIsRemovedWhenItWakesOrIsHit ()
+	{
+		Scene.Build();
+		var bot = Scene.Bot(new Vector3(0f, 0f, 10f), BotAggroType.Weak, true);
+		Object.Destroy(bot.GetComponent<Animator>());
+		EngineLoop.Tick(0.02f);
+		SpawnAnimalBot.Bots.Add(bot);
+		bot.gameObject.SetActive(true);
+		bot.GetHit(3);
+		EngineLoop.Tick(0.02f);
+		Assert.False(bot);
+		Assert.Empty(SpawnAnimalBot.Bots);
+	}
+
+	[Fact]
 	public void SpawnPointSpawnsItsBots ()
 	{
 		Scene.Build();

@@ -13,6 +13,13 @@ public class CombatTests
 		Assert.InRange(bot.transform.position.z, 15f, 17.5f);
 		Scene.Run(5f);
 		Assert.True(Scene.Health < 100);
+
+		bot.state = 2; // stands, and so stops its agent, then is sent back to walking
+		Scene.Run(0.1f);
+		bot.state = 0;
+		var at = bot.transform.position;
+		Scene.Run(0.1f);
+		Assert.True(Vector3.Distance(at, bot.transform.position) > 0.1f);
 	}
 
 	[Fact]
