@@ -11,78 +11,78 @@ public class AnimalBotController : MonoBehaviour
 {
 	private const float runSpeedModifier = 1.0f;
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public bool isMelee = true; // fight type
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public Collider meleeTrigger; // for melee-swing hit trigger
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public float maxDistanceFromMeleeTrigger = 0.4f; // bot begin swing when close to meleeTrigger
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public float distanceToRangedAttack = 15f; // bot try to attack from this distance
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public float rangedAttackPrecision = 0.5f; // error-factor
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public bool pickLootIntoInventory = true; // auto pick all or let player check it
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public float distanceToFollow = 60f; // is bottom of AggroSphere
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public float activeDistanceFromSP = 70f; // bot can't be further than this distance from its SpawnPoint
 
 	[SerializeField]
 	private bool isAlive = true;
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public Renderer meshRenderer; // bot's body
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public Material[] materials;
-	[DoNotSerialize]
+	[NonSerialized]
 	public int materialNumber;
-	[DoNotSerialize]
+	[NonSerialized]
 	public bool isRandomMaterial;
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public CraftingIngredient[] lootTypes;
-	[DoNotSerialize]
+	[NonSerialized]
 	public bool isRandomLoot;
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public GameObject lootPrefab;
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public float moveSpeed = 1.0f; // bot's move speed (melee, ranged)
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public float walkSpeedModifier = 0.5f;
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public float distanceToRemoveBot; // bot will be destroyed if the player far enough
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public float currentDistance;
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public float currentDistanceFromSP;
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public int healthMax = 10;
 	public int healthCurrent;
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public int damage = 1;
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public float attackInterval = 1.0f;
 	private float attackTimer;
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public Transform spine; // fix aim at Player for ranged attack
 
 
@@ -112,21 +112,21 @@ public class AnimalBotController : MonoBehaviour
 
 
 	// SFX
-	[DoNotSerialize]
+	[NonSerialized]
 	public AudioClip soundAttack;
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public AudioClip soundGetHit;
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public AudioClip soundDeath;
 
 
 	public SpawnAnimalBot parentSpawnPoint;
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public BotAggroType aggroType = BotAggroType.Strong;
-	[DoNotSerialize]
+	[NonSerialized]
 	public BotState state = BotState.Wandering;
 
 	private bool canAttack = true;
@@ -135,7 +135,7 @@ public class AnimalBotController : MonoBehaviour
 	private float wanderingRandomTime = 15f; // max BotState.Wandering time
 
 
-	[DoNotSerialize]
+	[NonSerialized]
 	public float slowRepeatRate = 1.0f; // bot's raycasting time rate
 
 

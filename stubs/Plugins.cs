@@ -1,6 +1,6 @@
 // Stand-ins for outside code that can't be had here, with only what the scripts name: the image
-// effect of the standard assets, the push-notification and video-ads SDKs, and a serializer's
-// attribute. None of them does anything.
+// effect of the standard assets and the push-notification and video-ads SDKs. None of them does
+// anything.
 namespace UnityStandardAssets.ImageEffects
 {
 	public class BlurOptimized : UnityEngine.MonoBehaviour
@@ -18,9 +18,5 @@ public class OneSignal
 }
 
 public enum ADCVideoZoneType
-{
-}
-
-public class DoNotSerialize : System.Attribute
 {
 }
