@@ -545,7 +545,7 @@ public class AnimalBotController : MonoBehaviour
 			{
 				if (lootPrefab != null)
 				{
-					var lootGo = Instantiate(lootPrefab, transform.position, transform.rotation) as GameObject;
+					var lootGo = Instantiate(lootPrefab, transform.position, transform.rotation);
 					var li = lootGo.GetComponent<LootItem>();
 					var rl = new List<CraftingIngredient>();
 					foreach (var t in lootTypes)
@@ -562,7 +562,7 @@ public class AnimalBotController : MonoBehaviour
 			{
 				if (lootPrefab != null)
 				{
-					var lootGo = Instantiate(lootPrefab, transform.position, transform.rotation) as GameObject;
+					var lootGo = Instantiate(lootPrefab, transform.position, transform.rotation);
 					var li = lootGo.GetComponent<LootItem>();
 					li.whatToLoot = lootTypes;
 				}
@@ -662,7 +662,6 @@ public class AnimalBotController : MonoBehaviour
 			Debug.DrawLine(ray.origin, hit.point, new Color(1.0f, 1.0f, 0.0f), 0.1f);
 			if (hit.collider.tag == "Player")
 			{
-				var player = hit.transform.GetComponentInParent<PlayerController>();
 				DamageThePlayer();
 			}
 		}

@@ -29,7 +29,7 @@ public class BotHPBar : MonoBehaviour
 		if (rend.isVisible)
 		{
 			// Health as a fraction from 0 to 1; healthMax must not be zero.
-			percentage = (float)bot.healthCurrent / (float)bot.healthMax;
+			percentage = (float)bot.healthCurrent / bot.healthMax;
 
 			redBar.localScale = new Vector3(percentage, redBar.localScale.y, redBar.localScale.z);
 			// The white bar fills what the red bar leaves, so the two widths always add up to 1.

@@ -212,7 +212,7 @@ public class ShootingBotController : MonoBehaviour
 		}
 
 		// The ragdoll faces 180 degrees with up to 5 degrees of random tilt on x and z.
-		var corpse =(GameObject) Instantiate(BotRagDoll, transform.position, Quaternion.Euler(new Vector3 (UnityEngine.Random.Range(-5f, 5f), 180f, UnityEngine.Random.Range(-5f, 5f))));
+		var corpse = Instantiate(BotRagDoll, transform.position, Quaternion.Euler(new Vector3 (UnityEngine.Random.Range(-5f, 5f), 180f, UnityEngine.Random.Range(-5f, 5f))));
 
 		// The ragdoll prefab must carry a MaterialChanger, and it gets the bot's material so both
 		// match.
